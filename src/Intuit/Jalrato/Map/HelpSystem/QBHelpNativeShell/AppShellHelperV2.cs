@@ -195,11 +195,11 @@ namespace Intuit.Jalrato.Map.HelpSystem.QBHelpNativeShell
                 // An empty string requests authentication; "None" turns it off.
                 config.auth = isAuthReqd ? "" : "None";
 
-                config.windowtype = (windowType);
-                config.windowtitle = (windowTitle);
-                config.minwidth = (NativeWindowWidth);
-                config.minheight = (NativeWindowHeight);
-                config.bringMDIWindowOnTop = (bringMDIWindowOnTop);
+                config.windowtype = windowType;
+                config.windowtitle = windowTitle;
+                config.minwidth = NativeWindowWidth;
+                config.minheight = NativeWindowHeight;
+                config.bringMDIWindowOnTop = bringMDIWindowOnTop;
 
                 //These are static configs that we will always have
                 BrowserPlatform browserPlatform = BrowserPlatform.Instance;

@@ -29,7 +29,7 @@ namespace Intuit.Jalrato.Map.HelpSystem.QBHelpNativeShell
 
         public string getProductData()
         {
-            return QBHelpLogic.Instance.getProductData(); ;
+            return QBHelpLogic.Instance.getProductData();
         }
         
         public void setBookMarkTopic(string topicID)

@@ -65,7 +65,7 @@ namespace Intuit.Jalrato.Map.HelpSystem.QBHelpNativeShell.Model
         {
             // The cast assumes useIE matches BrowserType's numeric values. GetNativeShellOptions
             // enables CEF only when this equals BrowserType.CEF.
-            browserType = (BrowserType)(useIE);
+            browserType = (BrowserType)useIE;
             shutdownCEF = ShudownCEF;
             nativeWindowHeight = NativeWindowHeight;
             nativeWindowWidth = NativeWindowWidth;
