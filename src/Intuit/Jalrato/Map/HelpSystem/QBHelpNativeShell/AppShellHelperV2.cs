@@ -207,8 +207,8 @@ namespace Intuit.Jalrato.Map.HelpSystem.QBHelpNativeShell
                 // the platform returns.
                 String jsTypeName = browserPlatform.RegisterJSType(typeof(QBHelpLogicAdpater));
                 dynamic jsObjectExpando = new ExpandoObject();
-                var temp = jsObjectExpando as IDictionary<String, Object>;
-                temp.Add(jsTypeName, jsObjectName);
+                var jsObjects = jsObjectExpando as IDictionary<String, Object>;
+                jsObjects.Add(jsTypeName, jsObjectName);
 
                 config.JsObjects = jsObjectExpando;
                 // A new id per configuration; later script calls target this instance.
